@@ -1,0 +1,43 @@
+namespace JalraTix.WindowsTaskScheduler.Models
+{
+    public enum CalendarMonths
+    {
+        /// <summary>
+        /// All makes the monthly step use every month instead of a list.
+        /// </summary>
+        All,
+        JAN,
+        FEB,
+        MAR,
+        APR,
+        /// <summary>
+        /// The month list has no MAY value.
+        /// </summary>
+        JUN,
+        JUL,
+        AUG,
+        SEP,
+        OCT,
+        NOV,
+        DEC
+    }
+
+    public enum WeekDays
+    {
+        MON,
+        TUE,
+        WED,
+        THU,
+        FRI,
+        SAT,
+        SUN
+    }
+
+    enum SchedulingFrequencyType
+    {
+        Monthly,
+        Daily
+    }
+
+    
+}
