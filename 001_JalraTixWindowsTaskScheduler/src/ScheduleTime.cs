@@ -94,7 +94,7 @@ namespace JalraTix.WindowsTaskScheduler
         }
 
         /// <summary>
-        /// Only Hours and Minutes are read, so days are dropped: 1 day 2 hours gives 0002:00.
+        /// Days count as hours: 1 day 2 hours gives 0026:00.
         /// </summary>
         public IScheduleTimeFilter RunDurationFor(TimeSpan duration)
         {
@@ -103,7 +103,7 @@ namespace JalraTix.WindowsTaskScheduler
             {
                 int runEveryMinutes = Convert.ToInt32(runEveryMinutesArg);
                 // For example 1h30m gives 90; a repeat interval of 120 would then fail validation.
-                int totalDurationMinutes = duration.Hours * 60 + duration.Minutes;
+                int totalDurationMinutes = (int)duration.TotalMinutes;
                 if (totalDurationMinutes < runEveryMinutes)
                 {
                     // The failure is only recorded here; DU is still written and Execute later
@@ -113,7 +113,7 @@ namespace JalraTix.WindowsTaskScheduler
                 }
             }
 
-            ScheduleExecute.SetArgument("DU", String.Format("{0:D4}:{1:D2}", duration.Hours, duration.Minutes));
+            ScheduleExecute.SetArgument("DU", String.Format("{0:D4}:{1:D2}", (int)duration.TotalHours, duration.Minutes));
 
             return new ScheduleTimeFilter(ScheduleExecute);
         }

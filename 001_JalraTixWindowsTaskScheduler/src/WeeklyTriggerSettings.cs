@@ -38,14 +38,14 @@ namespace JalraTix.WindowsTaskScheduler
             // The weekday and week validation run first, so any error they record stays in place.
             this.SetWeeksToRun(runEveryXWeeks, weekDays);
 
-            // DU is derived from the interval plus one minute, e.g. 125 minutes gives hours 2,
-            // minutes 5, so 0002:06.
+            // DU is derived from the interval plus one minute, e.g. 125 minutes gives 0002:06 and
+            // 119 minutes gives 0002:00.
             if (runEveryXMinutes >= 60)
             {
-                int totalMinutes = runEveryXMinutes;
+                int totalMinutes = runEveryXMinutes + 1;
                 int hours = totalMinutes / 60;
                 int minutes = totalMinutes - ((totalMinutes / 60) * 60);
-                ScheduleExecute.SetArgument("DU", String.Format("{0:D4}:{1:D2}", hours, minutes + 1));
+                ScheduleExecute.SetArgument("DU", String.Format("{0:D4}:{1:D2}", hours, minutes));
             }
 
             if (runEveryXMinutes != 0)

@@ -10,9 +10,7 @@ namespace JalraTix.WindowsTaskScheduler.Models
         FEB,
         MAR,
         APR,
-        /// <summary>
-        /// The month list has no MAY value.
-        /// </summary>
+        MAY,
         JUN,
         JUL,
         AUG,
