@@ -1,5 +1,4 @@
 using MahApps.Metro.Controls;
-using Microsoft.Win32.TaskScheduler;
 using System;
 using System.Linq;
 using System.Net;
