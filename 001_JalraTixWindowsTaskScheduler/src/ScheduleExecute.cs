@@ -28,13 +28,17 @@ namespace JalraTix.WindowsTaskScheduler
                 // Arguments come out in insertion order, as "/Key Value" pairs joined with spaces;
                 // a null value gives "/Key " with nothing after it.
                 processStartInfo.Arguments = String.Join(" ", arguments.Select(x => String.Format("/{0} {1}", x.Key, x.Value)));            
-                Process p = Process.Start(processStartInfo);
-                // This waits at most 30 seconds; the error stream is then read to its end whether
-                // or not the process has exited.
-                p.WaitForExit(30000);
-
+                using (Process p = Process.Start(processStartInfo))
                 using (StreamReader reader = p.StandardError)
                 {
+                    // This waits at most 30 seconds; a process still running then is stopped and
+                    // the call fails.
+                    if (!p.WaitForExit(30000))
+                    {
+                        p.Kill();
+                        throw new TimeoutException("SCHTASKS.exe did not exit within 30 seconds.");
+                    }
+
                     string result = reader.ReadToEnd();
 
                     // Any text on standard error counts as failure; the exit code is not checked.
@@ -83,6 +87,15 @@ namespace JalraTix.WindowsTaskScheduler
         internal bool ContainsKey(String key)
         {
             return arguments.ContainsKey(key);
+        }
+
+        /// <summary>
+        /// The S, U and P arguments that Configure set for a remote machine, each as " /Key Value";
+        /// empty for this machine.
+        /// </summary>
+        internal String GetRemoteArguments()
+        {
+            return String.Concat(new[] { "S", "U", "P" }.Where(ContainsKey).Select(x => String.Format(" /{0} {1}", x, arguments[x])));
         }
 
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using JalraTix.WindowsTaskScheduler.Interface;
 using JalraTix.WindowsTaskScheduler.Models;
 
@@ -19,14 +20,13 @@ namespace JalraTix.WindowsTaskScheduler
 
         public void SetStartDateArgument(DateTime dateTime)
         {
-            // A slash in a custom format is the culture's date separator, so the output can differ
-            // from MM/dd/yyyy on some cultures.
-            ScheduleExecute.SetArgument("sd", dateTime.ToString("MM/dd/yyyy"));
+            // The invariant culture keeps the slashes, whatever the current culture's date separator.
+            ScheduleExecute.SetArgument("sd", dateTime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
         }
 
         public void SetEndDateArgument(DateTime dateTime)
         {
-            ScheduleExecute.SetArgument("ed", dateTime.ToString("MM/dd/yyyy"));
+            ScheduleExecute.SetArgument("ed", dateTime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
         }
 
         public SchedulerResponse Execute()

@@ -35,18 +35,19 @@ namespace JalraTix.WindowsTaskScheduler
             };
         }
         /// <summary>
-        /// Any text on standard output counts as the task existing; the process is not waited on
-        /// before reading.
+        /// Any text on standard output counts as the task existing; the process is waited on once
+        /// its output is read. remoteArguments name the machine that is asked.
         /// </summary>
-        public static Boolean IsTaskExists(String taskName)
+        public static Boolean IsTaskExists(String taskName, String remoteArguments)
         {
             ProcessStartInfo processStartInfo = GetProcessStartInfo();
-            processStartInfo.Arguments = GetTaskQueryArguments(taskName);
-            Process p = Process.Start(processStartInfo);
+            processStartInfo.Arguments = GetTaskQueryArguments(taskName) + remoteArguments;
 
+            using (Process p = Process.Start(processStartInfo))
             using (StreamReader reader = p.StandardOutput)
             {
                 string result = reader.ReadToEnd();
+                p.WaitForExit();
 
                 if (!string.IsNullOrEmpty(result))
                     return true;

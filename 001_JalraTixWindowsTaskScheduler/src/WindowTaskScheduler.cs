@@ -38,11 +38,12 @@ namespace JalraTix.WindowsTaskScheduler
         #region ITaskSchedulerInitialization Members
 
         /// <summary>
-        /// An existing task with the same name is deleted first, so creating a task replaces it.
+        /// An existing task with the same name on the same machine is deleted first, so creating a
+        /// task replaces it.
         /// </summary>
         IScheduleTrigger ITaskSchedulerInitialization.CreateTask(string taskName, string taskPath)
         {
-            if (TaskHelper.IsTaskExists(taskName))
+            if (TaskHelper.IsTaskExists(taskName, ScheduleExecute.GetRemoteArguments()))
                 DeleteTask(taskName);
 
             // A null value makes the switch appear as "/Create" with no value after it.
@@ -57,10 +58,12 @@ namespace JalraTix.WindowsTaskScheduler
         public void DeleteTask(string taskName)
         {
             ProcessStartInfo processStartInfo = TaskHelper.GetProcessStartInfo();
-            processStartInfo.Arguments = TaskHelper.GetTaskDeleteArguments(taskName);
-            Process p = Process.Start(processStartInfo);
-            // Waits with no time limit and does not look at whether the delete succeeded.
-            p.WaitForExit();
+            processStartInfo.Arguments = TaskHelper.GetTaskDeleteArguments(taskName) + ScheduleExecute.GetRemoteArguments();
+            using (Process p = Process.Start(processStartInfo))
+            {
+                // Waits with no time limit and does not look at whether the delete succeeded.
+                p.WaitForExit();
+            }
         }
 
         #endregion

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using JalraTix.WindowsTaskScheduler;
+using JalraTix.WindowsTaskScheduler.Interface;
 using JalraTix.WindowsTaskScheduler.Models;
 using Xunit;
 
@@ -20,14 +22,19 @@ namespace JalraTix.WindowsTaskScheduler.Tests
                 dir = Path.GetDirectoryName(dir);
             Environment.SetEnvironmentVariable("PATH", Path.Combine(dir, "stubs") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Environment.SetEnvironmentVariable("SCHTASKS_STUB_DIR", Path.Combine(Path.GetTempPath(), "schtasks-tests-" + Guid.NewGuid().ToString("N")));
+            // A culture whose date separator is not a slash: schtasks still takes MM/dd/yyyy.
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
         }
 
-        /// <summary>What the stand-in holds for the task, as its /Query prints it; null when it holds none.</summary>
-        static String Query(String taskName)
+        /// <summary>What the stand-in holds for the task on this machine or on host, as its /Query prints it; null when it holds none.</summary>
+        static String Query(String taskName, String host = null)
         {
             ProcessStartInfo info = new ProcessStartInfo("SCHTASKS.exe") { RedirectStandardOutput = true, RedirectStandardError = true };
             foreach (String arg in new[] { "/Query", "/TN", taskName, "/FO", "LIST", "/v" })
                 info.ArgumentList.Add(arg);
+            if (host != null)
+                foreach (String arg in new[] { "/S", host })
+                    info.ArgumentList.Add(arg);
             using (Process p = Process.Start(info))
             {
                 String output = p.StandardOutput.ReadToEnd();
@@ -139,12 +146,20 @@ namespace JalraTix.WindowsTaskScheduler.Tests
         }
 
         [Fact]
-        public void RemoteCredentialsAreHandedOn()
+        public void RemoteTaskIsCreatedReplacedAndDeletedOnTheRemoteMachineOnly()
         {
+            AssertSuccess(WindowTaskScheduler.Configure().CreateTask("remote", "local").RunHourly().Execute());
             AssertSuccess(WindowTaskScheduler.Configure("server01", "admin", "secret")
-                .CreateTask("remote", "run").RunHourly().Execute());
+                .CreateTask("remote", "first").RunHourly().Execute());
+            AssertSuccess(WindowTaskScheduler.Configure("server01", "admin", "secret")
+                .CreateTask("remote", "second").RunHourly().Execute());
 
-            Assert.StartsWith("HostName: server01\nUser: admin\nPassword: secret\nTaskName: remote\n", Query("remote"));
+            Assert.StartsWith("HostName: server01\nUser: admin\nPassword: secret\nTaskName: remote\nTask To Run: second\n", Query("remote", "server01"));
+            Assert.Contains("Task To Run: local\n", Query("remote"));
+
+            WindowTaskScheduler.Configure("server01", "admin", "secret").DeleteTask("remote");
+            Assert.Null(Query("remote", "server01"));
+            Assert.NotNull(Query("remote"));
         }
 
         [Fact]
@@ -167,6 +182,26 @@ namespace JalraTix.WindowsTaskScheduler.Tests
             Assert.False(refused.IsSuccess);
             Assert.StartsWith("ERROR: Invalid /ST value '1.00:00:00'", refused.ErrorMessage);
             Assert.Null(Query("whole-day"));
+        }
+
+        [Fact]
+        public void SchtasksThatDoesNotExitIsStoppedAfterThirtySecondsAsAFailure()
+        {
+            IScheduleTime hourly = WindowTaskScheduler.Configure().CreateTask("hanging", "run").RunHourly();
+            String path = Environment.GetEnvironmentVariable("PATH");
+            // tests/hanging/SCHTASKS.exe sleeps for a minute.
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(AppContext.BaseDirectory, "hanging") + Path.PathSeparator + path);
+            try
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                SchedulerResponse response = hourly.Execute();
+                Assert.False(response.IsSuccess);
+                Assert.InRange(watch.Elapsed.TotalSeconds, 29, 45);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
     }
 }
