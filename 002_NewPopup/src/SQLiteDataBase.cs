@@ -30,9 +30,9 @@ namespace NewPopup
             try
             {
 
-                SQLiteConnection cnn = new SQLiteConnection(dbConnection);
+                using SQLiteConnection cnn = new SQLiteConnection(dbConnection);
                 cnn.Open();
-                SQLiteCommand mycommand = new SQLiteCommand(cnn);
+                using SQLiteCommand mycommand = new SQLiteCommand(cnn);
                 mycommand.CommandText = sql;
                 var obj = mycommand.ExecuteScalar();
                 cnn.Close();
