@@ -95,10 +95,10 @@ namespace NewPopup
             regdits.Add(new KeyValuePair<string, string>("222", "{E8CFA44D-E9D9-4FBB-B5A5-7022E2FB8ACC}"));
             try
             {
-                RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                using RegistryKey localMachine64 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                 string Registy = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
-                localKey = localKey.OpenSubKey(Registy);
+                using RegistryKey localKey = localMachine64.OpenSubKey(Registy);
                 string[] subkeyNames = localKey.GetSubKeyNames().ToArray();
                 // An unknown _TaskOPID gives an empty array, so [0] throws and the catch leaves
                 // installExe empty, which means no task is deleted.
@@ -113,7 +113,7 @@ namespace NewPopup
                 }
                 if (aaaa != null && aaaa.Count() != 0)
                 {
-                    RegistryKey strokey = localKey.OpenSubKey(aaaa[0].ToString());
+                    using RegistryKey strokey = localKey.OpenSubKey(aaaa[0].ToString());
                     string[] strSubkey = strokey.GetSubKeyNames().ToArray();
                     appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                     // installExe is the last backslash-separated segment of DisplayIcon. A missing
@@ -130,7 +130,7 @@ namespace NewPopup
                         // If the bare name is absent here, versionKeyNames[0] throws. The catch
                         // then keeps whatever installExe the first lookup set.
                         string[] versionKeyNames = hk.GetSubKeyNames().Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
-                        RegistryKey strokey = localKey.OpenSubKey(versionKeyNames[0].ToString());
+                        using RegistryKey strokey = hk.OpenSubKey(versionKeyNames[0].ToString());
                         string[] strSubkey = strokey.GetSubKeyNames().ToArray();
                         appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                         installExe = appLaunchPath.Split('\\').LastOrDefault();
