@@ -33,6 +33,7 @@ namespace NewPopup
             // of the resources the XAML already declares.
             this.SetLanguageDictionary();
             dpiXProperty();
+            Closed += (sender, e) => graphics.Dispose();
         }
       
         /// <summary>
@@ -121,10 +122,10 @@ namespace NewPopup
                 {
                     // The 64-bit view is searched first, so an entry written by a 64-bit installer
                     // takes priority.
-                    RegistryKey rk = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                    using RegistryKey localMachine64 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
 
                     string RegKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
-                    rk = rk.OpenSubKey(RegKeyPath);
+                    using RegistryKey rk = localMachine64.OpenSubKey(RegKeyPath);
 
                     string[] aref1 = rk.GetSubKeyNames().ToArray();
                     // The product is chosen by GlobalClass._TaskOPID. If that id is not in the
@@ -145,10 +146,11 @@ namespace NewPopup
 
                     if ((RegistryRef != null) && (RegistryRef.Count() != 0))
                     {
-                        RegistryKey registrySubKey = rk.OpenSubKey(RegistryRef[0].ToString());
+                        using RegistryKey registrySubKey = rk.OpenSubKey(RegistryRef[0].ToString());
                         string[] a1 = registrySubKey.GetSubKeyNames().ToArray();
-                        // The DisplayIcon value is used directly as the executable to start.
-                        appLaunchPath = (String)registrySubKey.GetValue("DisplayIcon");
+                        // The DisplayIcon value, without its quotes or an icon index such as ",0",
+                        // is the executable to start.
+                        appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
 
                     }
                     else
@@ -166,10 +168,10 @@ namespace NewPopup
                             {
                                 string[] refer = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
 
-                                RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0].ToString());
+                                using RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0].ToString());
                                 string[] a1 = registrySubKey.GetSubKeyNames().ToArray();
 
-                                appLaunchPath = (String)registrySubKey.GetValue("DisplayIcon");
+                                appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
                             }
                         }
                     }
@@ -199,7 +201,8 @@ namespace NewPopup
             }
             catch (Exception ex)
             {
-
+                // No launch path was found, or it could not be started.
+                MessageBox.Show(ex.Message, "Alert!", MessageBoxButton.OK);
             }
             // This name must match the one used when the follow-up task was scheduled. A missing
             // task or a scheduler failure is ignored.
