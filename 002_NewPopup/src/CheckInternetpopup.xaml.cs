@@ -26,7 +26,7 @@ namespace NewPopup
             InitializeComponent();
             dpiXProperty();
             SetLanguageDictionary();
-   
+            Closed += (sender, e) => graphics.Dispose();
         }
 
         public void dpiXProperty()

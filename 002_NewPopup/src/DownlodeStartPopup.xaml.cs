@@ -39,6 +39,9 @@ namespace NewPopup
             SetLanguageDictionary();
 
             this.DataContext = objDownlodePropertis;
+
+            // A closed window can't be shown again, so the next Instance builds a new one.
+            Closed += (sender, e) => { graphics.Dispose(); _instance = null; };
         }
         public void dpiXProperty()
         {
@@ -56,8 +59,8 @@ namespace NewPopup
         {
             get
             {
-                // Built on first access and reused; the private constructor makes this the only
-                // way to get the window.
+                // Built on first access and reused until it is closed; the private constructor
+                // makes this the only way to get the window.
                 if (_instance == null)
                 {
                     _instance = new DownlodeStartPopup();
@@ -77,8 +80,8 @@ namespace NewPopup
             try
             {
                 
-                DirectoryInfo RemoteAppDir = new DirectoryInfo(System.IO.Path.Combine(GlobalClass.GetTemporaryDirectory(), "remo-backup.exe"));
-                RemoteAppDir.Delete(true);
+                FileInfo RemoteAppDir = new FileInfo(System.IO.Path.Combine(GlobalClass.GetTemporaryDirectory(), "remo-backup.exe"));
+                RemoteAppDir.Delete();
             }
             catch (Exception Ex)
             {
