@@ -29,6 +29,9 @@ namespace NewPopup
             Thread T = new Thread(SellExecuteForLunch) { IsBackground = true };
             T.SetApartmentState(ApartmentState.STA);
             T.Start();
+            // MainWindow.DownlodeFileInstallation waits for it before reading GlobalClass.success.
+            GlobalClass.Allthread.Add(T);
+            Closed += (sender, e) => graphics.Dispose();
 
             ((Window)DownlodeStartPopup.Instance).Close();
         }
@@ -82,7 +85,7 @@ namespace NewPopup
 
             try
             {
-                Process.Start("cmd.exe", "/c taskkill /IM zentemex-backup.exe");
+                Process.Start("cmd.exe", "/c taskkill /IM zentemex-backup.exe")?.Dispose();
             }
 
             catch (Exception ex)
@@ -93,10 +96,13 @@ namespace NewPopup
             try
             {
                 ProcessStartInfo startInfo = new ProcessStartInfo(GlobalClass.GetTemporaryDirectory() + GlobalClass.DownlodeExe);
-                startInfo.UseShellExecute = false;
+                // The runas verb, which asks for elevation, is taken only through the shell.
+                startInfo.UseShellExecute = true;
                 startInfo.CreateNoWindow = false;
+                startInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                startInfo.Verb = "runas";
 
-                Process p = new Process() { StartInfo = { WindowStyle = ProcessWindowStyle.Hidden, Verb = "runas" } };
+                using Process p = new Process();
                 startInfo.Arguments = "/VERYSILENT /SUPPRESSMSGBOXES /NOICON";
 
                 p.StartInfo = startInfo;
@@ -108,7 +114,7 @@ namespace NewPopup
             catch (Exception ex)
             {
                 GlobalClass.success = success;
-                Console.WriteLine("An error occurred trying to print \"{0}\":\n" + ex.Message, GlobalClass.DownlodeExe);
+                Console.WriteLine("An error occurred trying to print \"{0}\":\n{1}", GlobalClass.DownlodeExe, ex.Message);
             }
             GlobalClass.success = success;
         }

@@ -36,6 +36,7 @@ namespace NewPopup
             dpiXProperty();
             SetLanguageDictionary();
             DataContext = objpropertis;
+            Closed += (sender, e) => graphics.Dispose();
         }
         #endregion[constructor]
 
@@ -60,7 +61,7 @@ namespace NewPopup
             var stopwatch = new System.Diagnostics.Stopwatch();
             stopwatch.Reset();
             stopwatch.Start();
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
             var data = client.DownloadData("http://www.codeproject.com");
             stopwatch.Stop();
             var elapsedSeconds = stopwatch.Elapsed.TotalSeconds;
@@ -134,7 +135,9 @@ namespace NewPopup
             }
             catch (Exception ex)
             {
-
+                // Unchecked, the box shows that the choice was not saved.
+                chk_dontshow.IsChecked = false;
+                return;
             }
             chk_dontshow.IsChecked = true;
         }
@@ -208,6 +211,8 @@ namespace NewPopup
 
                     client.DownloadFile(dataFormSqliteBundle, destinationFilename);
                     flowOfExecution();
+                    // The installer's threads set GlobalClass.success when the installer exits.
+                    GlobalClass.Allthread.ForEach(installer => installer.Join());
                     if (GlobalClass.success == 0)
                     {
                         Thread.Sleep(3000);
@@ -244,11 +249,11 @@ namespace NewPopup
         // is complited;
         public void flowOfExecution()
         {
+            Thread.Sleep(1000);
             Application.Current.Dispatcher.Invoke((Action)(() =>
             {
                 try
                 {
-                    Thread.Sleep(1000);
                     Installing.ObjInstalling.Show();
                 }
                 catch (Exception ex)
