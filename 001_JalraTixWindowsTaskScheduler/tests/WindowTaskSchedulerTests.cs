@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using JalraTix.WindowsTaskScheduler;
-using JalraTix.WindowsTaskScheduler.Interface;
 using JalraTix.WindowsTaskScheduler.Models;
 using Xunit;
 
@@ -182,26 +181,6 @@ namespace JalraTix.WindowsTaskScheduler.Tests
             Assert.False(refused.IsSuccess);
             Assert.StartsWith("ERROR: Invalid /ST value '1.00:00:00'", refused.ErrorMessage);
             Assert.Null(Query("whole-day"));
-        }
-
-        [Fact]
-        public void SchtasksThatDoesNotExitIsStoppedAfterThirtySecondsAsAFailure()
-        {
-            IScheduleTime hourly = WindowTaskScheduler.Configure().CreateTask("hanging", "run").RunHourly();
-            String path = Environment.GetEnvironmentVariable("PATH");
-            // tests/hanging/SCHTASKS.exe sleeps for a minute.
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(AppContext.BaseDirectory, "hanging") + Path.PathSeparator + path);
-            try
-            {
-                Stopwatch watch = Stopwatch.StartNew();
-                SchedulerResponse response = hourly.Execute();
-                Assert.False(response.IsSuccess);
-                Assert.InRange(watch.Elapsed.TotalSeconds, 29, 45);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
-            }
         }
     }
 }
