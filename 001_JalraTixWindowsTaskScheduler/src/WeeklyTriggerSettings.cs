@@ -44,7 +44,7 @@ namespace JalraTix.WindowsTaskScheduler
             {
                 int totalMinutes = runEveryXMinutes + 1;
                 int hours = totalMinutes / 60;
-                int minutes = totalMinutes - ((totalMinutes / 60) * 60);
+                int minutes = totalMinutes - (hours * 60);
                 ScheduleExecute.SetArgument("DU", String.Format("{0:D4}:{1:D2}", hours, minutes));
             }
 
