@@ -99,11 +99,11 @@ namespace NewPopup
                 string Registy = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
                 using RegistryKey localKey = localMachine64.OpenSubKey(Registy);
-                string[] subkeyNames = localKey.GetSubKeyNames().ToArray();
+                string[] subkeyNames = localKey.GetSubKeyNames();
                 // An unknown _TaskOPID gives an empty array, so [0] throws and the catch leaves
                 // installExe empty, which means no task is deleted.
-                regditPath = regdits.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray()[0].ToString().Trim();
-                var aaaa = subkeyNames.Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
+                regditPath = regdits.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray()[0].Trim();
+                var aaaa = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
                 if (aaaa == null || aaaa.Count() == 0)
                 {
                     // If the bare key name is not found, the same name with the "_is1" suffix is
@@ -113,8 +113,8 @@ namespace NewPopup
                 }
                 if (aaaa != null && aaaa.Count() != 0)
                 {
-                    using RegistryKey strokey = localKey.OpenSubKey(aaaa[0].ToString());
-                    string[] strSubkey = strokey.GetSubKeyNames().ToArray();
+                    using RegistryKey strokey = localKey.OpenSubKey(aaaa[0]);
+                    string[] strSubkey = strokey.GetSubKeyNames();
                     appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                     // installExe is the last backslash-separated segment of DisplayIcon. A missing
                     // DisplayIcon value makes Split throw, and that is caught.
@@ -129,9 +129,9 @@ namespace NewPopup
                     {
                         // If the bare name is absent here, versionKeyNames[0] throws. The catch
                         // then keeps whatever installExe the first lookup set.
-                        string[] versionKeyNames = hk.GetSubKeyNames().Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
-                        using RegistryKey strokey = hk.OpenSubKey(versionKeyNames[0].ToString());
-                        string[] strSubkey = strokey.GetSubKeyNames().ToArray();
+                        string[] versionKeyNames = hk.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
+                        using RegistryKey strokey = hk.OpenSubKey(versionKeyNames[0]);
+                        string[] strSubkey = strokey.GetSubKeyNames();
                         appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                         installExe = appLaunchPath.Split('\\').LastOrDefault();
                     }                    

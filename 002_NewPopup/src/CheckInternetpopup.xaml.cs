@@ -50,7 +50,7 @@ namespace NewPopup
         //when user clicks retry, show the download page and download the file again.
         private void Rettry_Click(object sender, RoutedEventArgs e)
         {
-            ((Window)DownlodeStartPopup.Instance).Show();
+            DownlodeStartPopup.Instance.Show();
             this.Close();
 
             //downlode Mtehod  
@@ -63,7 +63,7 @@ namespace NewPopup
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                ((Window)DownlodeStartPopup.Instance).Close();
+                DownlodeStartPopup.Instance.Close();
 
 
             }));

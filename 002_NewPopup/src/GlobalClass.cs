@@ -16,7 +16,7 @@ namespace NewPopup
 
         public static string GetTemporaryDirectory()
         {
-            string tempDirectory = Path.Combine(Path.GetTempPath());
+            string tempDirectory = Path.GetTempPath();
             Directory.CreateDirectory(tempDirectory);
             return tempDirectory;
         }

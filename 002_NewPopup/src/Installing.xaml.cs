@@ -33,7 +33,7 @@ namespace NewPopup
             GlobalClass.Allthread.Add(T);
             Closed += (sender, e) => graphics.Dispose();
 
-            ((Window)DownlodeStartPopup.Instance).Close();
+            DownlodeStartPopup.Instance.Close();
         }
 
         public void dpiXProperty()

@@ -73,7 +73,7 @@ namespace NewPopup
 
         private void install_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 if (!NetworkInterface.GetIsNetworkAvailable())
                 {
@@ -94,7 +94,7 @@ namespace NewPopup
                     #endregion[thread]
                     return;
                 }
-            }));
+            });
 
         }
 
@@ -145,7 +145,7 @@ namespace NewPopup
         private void SetLanguageDictionary()
         {
 
-            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 #region [chnage culture]
                 try
@@ -180,7 +180,7 @@ namespace NewPopup
                 }
                 #endregion[chnage culture]
                 return;
-            }));
+            });
         }
 
         // this function DownlodefileInstalation to downlode the file from server and store our t
@@ -220,7 +220,7 @@ namespace NewPopup
                     }
                     else
                     {
-                        Application.Current.Dispatcher.Invoke((Action)(() =>
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
                             MessageBoxResult result = MessageBox.Show("Somthing Wrong ?", "Alert!", MessageBoxButton.OK);
 
@@ -229,19 +229,19 @@ namespace NewPopup
                                 System.Windows.Application.Current.Shutdown();
                             }
                             return;
-                        }));
+                        });
                     }
 
                 }
             }
             catch (Exception ex)
             {
-                System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     CheckInternetpopup objCheckInternetpopup = new CheckInternetpopup();
                     objCheckInternetpopup.ShowDialog();
                     return;
-                }));
+                });
             }
         }
 
@@ -250,7 +250,7 @@ namespace NewPopup
         public void flowOfExecution()
         {
             Thread.Sleep(1000);
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 try
                 {
@@ -261,14 +261,14 @@ namespace NewPopup
                 }
 
                 return;
-            }));
+            });
 
         }
 
         // this is fuction provied when downlodefile complite then execute this metadost
         public void LastExecution()
         {
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 try
                 {
@@ -280,7 +280,7 @@ namespace NewPopup
 
                 }
                 return;
-            }));
+            });
         }
     }
 }

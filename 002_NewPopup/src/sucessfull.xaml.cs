@@ -127,15 +127,15 @@ namespace NewPopup
                     string RegKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
                     using RegistryKey rk = localMachine64.OpenSubKey(RegKeyPath);
 
-                    string[] aref1 = rk.GetSubKeyNames().ToArray();
+                    string[] aref1 = rk.GetSubKeyNames();
                     // The product is chosen by GlobalClass._TaskOPID. If that id is not in the
                     // table above, indexing the empty result throws, the outer catch swallows it,
                     // and appLaunchPath stays empty.
                     string[] gref1 = regValues.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray();
-                    regditPath = gref1[0].ToString().Trim();
+                    regditPath = gref1[0].Trim();
                     // The Uninstall subkey name must equal the GUID exactly, braces included, and
                     // the comparison is case-sensitive.
-                    string[] RegistryRef = aref1.Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
+                    string[] RegistryRef = aref1.Where(x => x.Equals(regditPath)).ToArray();
                     if ((RegistryRef == null) || (RegistryRef.Count() == 0))
                     {
                         // Some installers name the key as the GUID followed by "_is1", so the
@@ -146,8 +146,8 @@ namespace NewPopup
 
                     if ((RegistryRef != null) && (RegistryRef.Count() != 0))
                     {
-                        using RegistryKey registrySubKey = rk.OpenSubKey(RegistryRef[0].ToString());
-                        string[] a1 = registrySubKey.GetSubKeyNames().ToArray();
+                        using RegistryKey registrySubKey = rk.OpenSubKey(RegistryRef[0]);
+                        string[] a1 = registrySubKey.GetSubKeyNames();
                         // The DisplayIcon value, without its quotes or an icon index such as ",0",
                         // is the executable to start.
                         appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
@@ -166,10 +166,10 @@ namespace NewPopup
                         {
                             if (baseKey != null)
                             {
-                                string[] refer = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).Select(y => y).ToArray();
+                                string[] refer = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
 
-                                using RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0].ToString());
-                                string[] a1 = registrySubKey.GetSubKeyNames().ToArray();
+                                using RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0]);
+                                string[] a1 = registrySubKey.GetSubKeyNames();
 
                                 appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
                             }
