@@ -114,7 +114,6 @@ namespace NewPopup
                 if (aaaa != null && aaaa.Count() != 0)
                 {
                     using RegistryKey strokey = localKey.OpenSubKey(aaaa[0]);
-                    string[] strSubkey = strokey.GetSubKeyNames();
                     appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                     // installExe is the last backslash-separated segment of DisplayIcon. A missing
                     // DisplayIcon value makes Split throw, and that is caught.
@@ -131,7 +130,6 @@ namespace NewPopup
                         // then keeps whatever installExe the first lookup set.
                         string[] versionKeyNames = hk.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
                         using RegistryKey strokey = hk.OpenSubKey(versionKeyNames[0]);
-                        string[] strSubkey = strokey.GetSubKeyNames();
                         appLaunchPath = (string)strokey.GetValue("DisplayIcon");
                         installExe = appLaunchPath.Split('\\').LastOrDefault();
                     }                    

@@ -66,8 +66,6 @@ namespace NewPopup
             stopwatch.Stop();
             var elapsedSeconds = stopwatch.Elapsed.TotalSeconds;
             var bytesPerSecond = data.Count() / elapsedSeconds;
-            var kiloBytesPerSecond = bytesPerSecond / 1024;
-            var megaBytesPerSecond = kiloBytesPerSecond / 1024;
             MessageBox.Show(string.Format("Your speed: {0} bytes per second.", bytesPerSecond));
         }
 

@@ -147,7 +147,6 @@ namespace NewPopup
                     if ((RegistryRef != null) && (RegistryRef.Count() != 0))
                     {
                         using RegistryKey registrySubKey = rk.OpenSubKey(RegistryRef[0]);
-                        string[] a1 = registrySubKey.GetSubKeyNames();
                         // The DisplayIcon value, without its quotes or an icon index such as ",0",
                         // is the executable to start.
                         appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
@@ -169,7 +168,6 @@ namespace NewPopup
                                 string[] refer = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
 
                                 using RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0]);
-                                string[] a1 = registrySubKey.GetSubKeyNames();
 
                                 appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
                             }
@@ -181,7 +179,6 @@ namespace NewPopup
             {
               
             }
-            string path = Environment.ExpandEnvironmentVariables("%ProgramW6432%");
             ProcessStartInfo pc = new ProcessStartInfo();
             pc.CreateNoWindow = true;
             // Without the shell, FileName must be a path to an executable file, not a document or
