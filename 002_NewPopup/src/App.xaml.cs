@@ -103,18 +103,18 @@ namespace NewPopup
                 // An unknown _TaskOPID gives an empty array, so [0] throws and the catch leaves
                 // installExe empty, which means no task is deleted.
                 regditPath = regdits.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray()[0].Trim();
-                var aaaa = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
-                if (aaaa == null || aaaa.Count() == 0)
+                var matchingKeyNames = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
+                if (matchingKeyNames == null || matchingKeyNames.Count() == 0)
                 {
                     // If the bare key name is not found, the same name with the "_is1" suffix is
                     // tried.
                     regditPath = regditPath + "_is1";
-                    aaaa = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
+                    matchingKeyNames = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
                 }
-                if (aaaa != null && aaaa.Count() != 0)
+                if (matchingKeyNames != null && matchingKeyNames.Count() != 0)
                 {
-                    using RegistryKey strokey = localKey.OpenSubKey(aaaa[0]);
-                    appLaunchPath = (string)strokey.GetValue("DisplayIcon");
+                    using RegistryKey registrySubKey = localKey.OpenSubKey(matchingKeyNames[0]);
+                    appLaunchPath = (string)registrySubKey.GetValue("DisplayIcon");
                     // installExe is the last backslash-separated segment of DisplayIcon. A missing
                     // DisplayIcon value makes Split throw, and that is caught.
                     installExe = appLaunchPath.Split('\\').LastOrDefault();
@@ -129,8 +129,8 @@ namespace NewPopup
                         // If the bare name is absent here, versionKeyNames[0] throws. The catch
                         // then keeps whatever installExe the first lookup set.
                         string[] versionKeyNames = hk.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
-                        using RegistryKey strokey = hk.OpenSubKey(versionKeyNames[0]);
-                        appLaunchPath = (string)strokey.GetValue("DisplayIcon");
+                        using RegistryKey registrySubKey = hk.OpenSubKey(versionKeyNames[0]);
+                        appLaunchPath = (string)registrySubKey.GetValue("DisplayIcon");
                         installExe = appLaunchPath.Split('\\').LastOrDefault();
                     }                    
                 }

@@ -26,11 +26,11 @@ namespace NewPopup
             dpiXProperty();
             SetLanguageDictionary();
 
-            Thread T = new Thread(SellExecuteForLunch) { IsBackground = true };
-            T.SetApartmentState(ApartmentState.STA);
-            T.Start();
+            Thread thread = new Thread(SellExecuteForLunch) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
             // MainWindow.DownlodeFileInstallation waits for it before reading GlobalClass.success.
-            GlobalClass.Allthread.Add(T);
+            GlobalClass.Allthread.Add(thread);
             Closed += (sender, e) => graphics.Dispose();
 
             DownlodeStartPopup.Instance.Close();

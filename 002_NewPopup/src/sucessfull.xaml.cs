@@ -127,21 +127,21 @@ namespace NewPopup
                     string RegKeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
                     using RegistryKey rk = localMachine64.OpenSubKey(RegKeyPath);
 
-                    string[] aref1 = rk.GetSubKeyNames();
+                    string[] subkeyNames = rk.GetSubKeyNames();
                     // The product is chosen by GlobalClass._TaskOPID. If that id is not in the
                     // table above, indexing the empty result throws, the outer catch swallows it,
                     // and appLaunchPath stays empty.
-                    string[] gref1 = regValues.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray();
-                    regditPath = gref1[0].Trim();
+                    string[] regditPaths = regValues.Where(x => x.Key == GlobalClass._TaskOPID).Select(y => y.Value).ToArray();
+                    regditPath = regditPaths[0].Trim();
                     // The Uninstall subkey name must equal the GUID exactly, braces included, and
                     // the comparison is case-sensitive.
-                    string[] RegistryRef = aref1.Where(x => x.Equals(regditPath)).ToArray();
+                    string[] RegistryRef = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
                     if ((RegistryRef == null) || (RegistryRef.Count() == 0))
                     {
                         // Some installers name the key as the GUID followed by "_is1", so the
                         // 64-bit view is searched a second time with that suffix.
                         regditPath = regditPath + "_is1";
-                        RegistryRef = aref1.Where(x => x.Equals(regditPath)).ToArray();
+                        RegistryRef = subkeyNames.Where(x => x.Equals(regditPath)).ToArray();
                     }
 
                     if ((RegistryRef != null) && (RegistryRef.Count() != 0))
@@ -165,9 +165,9 @@ namespace NewPopup
                         {
                             if (baseKey != null)
                             {
-                                string[] refer = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
+                                string[] versionKeyNames = baseKey.GetSubKeyNames().Where(x => x.Equals(regditPath)).ToArray();
 
-                                using RegistryKey registrySubKey = baseKey.OpenSubKey(refer[0]);
+                                using RegistryKey registrySubKey = baseKey.OpenSubKey(versionKeyNames[0]);
 
                                 appLaunchPath = System.Text.RegularExpressions.Regex.Replace((String)registrySubKey.GetValue("DisplayIcon"), ",-?[0-9]+$", string.Empty).Trim('"');
                             }
