@@ -24,12 +24,12 @@ namespace NewPopup
         public CheckInternetpopup()
         {
             InitializeComponent();
-            dpiXProperty();
+            placeInBottomRightCorner();
             SetLanguageDictionary();
             Closed += (sender, e) => graphics.Dispose();
         }
 
-        public void dpiXProperty()
+        public void placeInBottomRightCorner()
         {
 
 

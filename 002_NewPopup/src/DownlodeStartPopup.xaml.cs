@@ -34,7 +34,7 @@ namespace NewPopup
 
             // Must follow InitializeComponent, which sets the Width and Height used for the
             // position.
-            dpiXProperty();
+            placeInBottomRightCorner();
 
             SetLanguageDictionary();
 
@@ -43,7 +43,7 @@ namespace NewPopup
             // A closed window can't be shown again, so the next Instance builds a new one.
             Closed += (sender, e) => { graphics.Dispose(); _instance = null; };
         }
-        public void dpiXProperty()
+        public void placeInBottomRightCorner()
         {
             {
                 // WorkArea leaves out the taskbar. With a work area ending at 1920 by 1040 and a

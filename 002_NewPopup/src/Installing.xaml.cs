@@ -23,7 +23,7 @@ namespace NewPopup
         public Installing()
         {
             InitializeComponent();
-            dpiXProperty();
+            placeInBottomRightCorner();
             SetLanguageDictionary();
 
             Thread thread = new Thread(SellExecuteForLunch) { IsBackground = true };
@@ -36,7 +36,7 @@ namespace NewPopup
             DownlodeStartPopup.Instance.Close();
         }
 
-        public void dpiXProperty()
+        public void placeInBottomRightCorner()
         {
 
 

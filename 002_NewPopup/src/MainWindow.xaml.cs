@@ -33,7 +33,7 @@ namespace NewPopup
         public MainWindow()
         {
             InitializeComponent();
-            dpiXProperty();
+            placeInBottomRightCorner();
             SetLanguageDictionary();
             DataContext = objpropertis;
             Closed += (sender, e) => graphics.Dispose();
@@ -42,7 +42,7 @@ namespace NewPopup
 
         #region[location of pop in right-Down corner]
 
-        public void dpiXProperty()
+        public void placeInBottomRightCorner()
         {
             var desktopWorkingArea = System.Windows.SystemParameters.WorkArea;
             this.Left = desktopWorkingArea.Right - this.Width;

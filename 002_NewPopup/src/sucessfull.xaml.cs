@@ -32,7 +32,7 @@ namespace NewPopup
             // The language dictionary is merged after InitializeComponent, so it is added on top
             // of the resources the XAML already declares.
             this.SetLanguageDictionary();
-            dpiXProperty();
+            placeInBottomRightCorner();
             Closed += (sender, e) => graphics.Dispose();
         }
       
@@ -40,7 +40,7 @@ namespace NewPopup
         /// Puts the window in the bottom-right corner of the work area, using the XAML size of
         /// 400x200. For a 1920x1040 work area, Left is 1520 and Top is 840.
         /// </summary>
-        public void dpiXProperty()
+        public void placeInBottomRightCorner()
         {
             var workingArea = SystemParameters.WorkArea;
             this.Left = (workingArea.Right - this.Width);
