@@ -30,7 +30,7 @@ namespace NewPopup
                 GlobalClass._TaskOPID = OP[2];
                 try
                 {
-                    ExeRunningAllReady();
+                    ExeRunningAlready();
                     // The file text has its leading quote and brackets trimmed and all newlines
                     // and spaces removed, then is split on "\r", so arrayxml[1] is the second
                     // line. A missing file or a single line throws here, and doNotShowPopup stays
@@ -49,7 +49,7 @@ namespace NewPopup
                         using (TaskService ss = new TaskService())
                         {
                             // The task name is code plus "_" plus task id, the same name deleted
-                            // in ExeRunningAllReady. If the task does not exist, DeleteTask
+                            // in ExeRunningAlready. If the task does not exist, DeleteTask
                             // throws, so Shutdown is skipped.
                             ss.RootFolder.DeleteTask(GlobalClass._CODE+"_" + GlobalClass._TaskOPID, true);
                             Application.Current.Shutdown();
@@ -68,7 +68,7 @@ namespace NewPopup
         private static string regditPath = string.Empty;
         private static string installExe = string.Empty;
 
-        public static void ExeRunningAllReady()
+        public static void ExeRunningAlready()
         {
             List<KeyValuePair<string, string>> regdits = new List<KeyValuePair<string, string>>();
             regdits.Add(new KeyValuePair<string, string>("201", "{17520B79-9D56-4107-891F-5207F2B5B4D8}"));

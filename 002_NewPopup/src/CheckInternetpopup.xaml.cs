@@ -59,7 +59,7 @@ namespace NewPopup
             thread.Start();
         }
 
-        public void checkcONNECTION()
+        public void checkConnection()
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {

@@ -26,7 +26,7 @@ namespace NewPopup
             placeInBottomRightCorner();
             SetLanguageDictionary();
 
-            Thread thread = new Thread(SellExecuteForLunch) { IsBackground = true };
+            Thread thread = new Thread(ShellExecuteForLaunch) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             // MainWindow.DownlodeFileInstallation waits for it before reading GlobalClass.success.
@@ -79,7 +79,7 @@ namespace NewPopup
 
         #region Run downloaded exe file 
 
-        public static void SellExecuteForLunch()
+        public static void ShellExecuteForLaunch()
         {
             var success = 1;
 
