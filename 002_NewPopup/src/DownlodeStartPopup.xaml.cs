@@ -80,8 +80,8 @@ namespace NewPopup
             try
             {
                 
-                FileInfo RemoteAppDir = new FileInfo(System.IO.Path.Combine(GlobalClass.GetTemporaryDirectory(), "remo-backup.exe"));
-                RemoteAppDir.Delete();
+                FileInfo backupFile = new FileInfo(System.IO.Path.Combine(GlobalClass.GetTemporaryDirectory(), "remo-backup.exe"));
+                backupFile.Delete();
             }
             catch (Exception Ex)
             {

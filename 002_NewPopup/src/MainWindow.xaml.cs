@@ -18,7 +18,7 @@ namespace NewPopup
     {
         #region[variabvle]
 
-        private static string localFilename = string.Empty;
+        private static string localDirectory = string.Empty;
 
         public double _ScreenWidth;
         public double _ScreenHeight;
@@ -203,9 +203,9 @@ namespace NewPopup
                     // solation of were path file stored
 
                     GlobalClass.DownlodeExe = dataFormSqliteBundle.Split('/').LastOrDefault();
-                    localFilename = GlobalClass.GetTemporaryDirectory();
+                    localDirectory = GlobalClass.GetTemporaryDirectory();
 
-                    string destinationFilename = System.IO.Path.Combine(localFilename, GlobalClass.DownlodeExe);
+                    string destinationFilename = System.IO.Path.Combine(localDirectory, GlobalClass.DownlodeExe);
 
                     client.DownloadFile(dataFormSqliteBundle, destinationFilename);
                     flowOfExecution();
